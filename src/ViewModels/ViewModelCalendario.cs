@@ -94,6 +94,9 @@ namespace DorvaBex.ViewModels
 
             TieneDatos = false;
 
+            // A page opened again shows the window chosen before, with its button styled.
+            EstaProximoSeleccionado = App.EstaProximoSeleccionado;
+
             NavigationService = App.NavigationService;
         }
         #endregion

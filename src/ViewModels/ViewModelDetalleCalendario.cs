@@ -54,9 +54,8 @@ namespace DorvaBex.ViewModels
             // The evento argument must not be null; the constructor reads its fields directly.
             Titulo = evento.Summary;
             Resumen = evento.Description;
-            // Start.DateTime is null for all-day events, and Convert.ToDateTime turns a null into
-            // DateTime.MinValue.
-            FechaEvento = Convert.ToDateTime(evento.Start.DateTime);
+            // All-day events have no Start.DateTime, only their day in Start.Date ("yyyy-mm-dd").
+            FechaEvento = Convert.ToDateTime(evento.Start.DateTime ?? (object)evento.Start.Date);
         }
 
 #endregion

@@ -285,7 +285,7 @@ namespace DorvaBex.ViewModels
 
             SmtpClient smtp = new SmtpClient
             {
-                Host = "smtp.ayuntamiento.example",
+                Host = Configuracion.HostSmtp,
                 Port = 587,
                 EnableSsl = true,
                 UseDefaultCredentials = false,
@@ -316,7 +316,9 @@ namespace DorvaBex.ViewModels
             MensajeIncidencia = "";
             if (ImageStream != null)
             {
-                ImageStream.Flush();
+                // Dropped once sent, so the next report does not carry this photo again.
+                ImageStream.Dispose();
+                ImageStream = null;
             }
             ImageSource = string.Empty;
         }

@@ -63,7 +63,7 @@ namespace DorvaBex.ViewModels
             }
 
             EstaCargando = true;
-            string url = "https://www.ayuntamiento.example/es/noticias?format=feed&type=rss";
+            string url = Configuracion.UrlRss;
 
             string rssData = null;
 
