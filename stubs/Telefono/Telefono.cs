@@ -97,15 +97,6 @@ namespace DorvaBex.Dispositivo
         }
 
         #region METODOS_PUBLICOS
-        /// <summary>
-        /// Runs an action on the main thread and waits until the app has nothing left pending.
-        /// </summary>
-        public void Ejecuta(Action accion)
-        {
-            cola.Add(accion);
-            EsperaQueSeAsiente();
-        }
-
         public void Pulsa(int numero)
         {
             Element elemento = numerados[numero - 1];
@@ -259,6 +250,15 @@ namespace DorvaBex.Dispositivo
         #endregion
 
         #region METODOS_PRIVADOS
+        /// <summary>
+        /// Runs an action on the main thread and waits until the app has nothing left pending.
+        /// </summary>
+        void Ejecuta(Action accion)
+        {
+            cola.Add(accion);
+            EsperaQueSeAsiente();
+        }
+
         void EsperaQueSeAsiente()
         {
             SetSynchronizationContext(this);
