@@ -137,7 +137,7 @@ namespace DorvaBex.Servidores
             SmtpServer.ComponentModel.ServiceProvider servicios = new SmtpServer.ComponentModel.ServiceProvider();
             servicios.Add(new Buzon(this));
             servidor = new SmtpServer.SmtpServer(opciones, servicios);
-            Task inicio = servidor.StartAsync(parada.Token);
+            _ = servidor.StartAsync(parada.Token);
         }
 
         public List<MimeMessage> Recibidos { get; } = new List<MimeMessage>();
