@@ -16,7 +16,8 @@ namespace DorvaBex.Dispositivo
             while ((linea = Console.ReadLine()) != null)
             {
                 Match orden = Regex.Match(linea.Trim(), @"^(\d+)(?:\s+(.*))?$");
-                if (!orden.Success || int.Parse(orden.Groups[1].Value) < 1 || int.Parse(orden.Groups[1].Value) > telefono.Numerados)
+                int numero = orden.Success ? int.Parse(orden.Groups[1].Value) : 0;
+                if (numero < 1 || numero > telefono.Numerados)
                 {
                     Console.WriteLine("? Escriba el número de un elemento, o el número y el texto a escribir en él.");
                     continue;
@@ -25,11 +26,11 @@ namespace DorvaBex.Dispositivo
                 Console.WriteLine("> " + linea);
                 if (orden.Groups[2].Success)
                 {
-                    telefono.Escribe(int.Parse(orden.Groups[1].Value), orden.Groups[2].Value);
+                    telefono.Escribe(numero, orden.Groups[2].Value);
                 }
                 else
                 {
-                    telefono.Pulsa(int.Parse(orden.Groups[1].Value));
+                    telefono.Pulsa(numero);
                 }
                 Console.WriteLine(telefono.Pantalla());
             }
