@@ -4,6 +4,7 @@ namespace DorvaBex.Servicios
 {
     /// <summary>
     /// The addresses the app talks to; each can be pointed elsewhere by its environment variable.
+    /// The mail account's password has no value here, so that the app's code does not carry it.
     /// </summary>
     public static class Configuracion
     {
@@ -20,6 +21,11 @@ namespace DorvaBex.Servicios
         public static string HostSmtp
         {
             get { return Dame("DORVABEX_HOST_SMTP", "smtp.ayuntamiento.example"); }
+        }
+
+        public static string ClaveSmtp
+        {
+            get { return Dame("DORVABEX_CLAVE_SMTP", null); }
         }
 
         public static string UrlCalendarioGoogle

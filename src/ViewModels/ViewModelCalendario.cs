@@ -22,6 +22,7 @@ namespace DorvaBex.ViewModels
         bool estaCargando;
         bool estaProximoSeleccionado;
         private bool tieneDatos;
+        int ultimaPeticion;
 
         ServicioCalendarioGoogle servicioCalendario;
 
@@ -143,9 +144,17 @@ namespace DorvaBex.ViewModels
         {
             EstaCargando = true;
 
+            int peticion = ++ultimaPeticion;
+
             ListaEventos.Clear();
 
             var eventos = await servicioCalendario.DameEventos(desdeFecha, hastaFecha);
+
+            // A window chosen while this request ran has replaced it, so its events are not shown.
+            if (peticion != ultimaPeticion)
+            {
+                return;
+            }
 
             // Items is read before the null checks below, so a null response or null Items throws
             // here and EstaCargando stays true.

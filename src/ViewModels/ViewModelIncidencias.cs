@@ -157,9 +157,8 @@ namespace DorvaBex.ViewModels
             {
                 await CrossMedia.Current.Initialize();
 
-                // This check runs for the gallery path too, so picking an image also needs a
-                // camera.
-                if (!CrossMedia.Current.IsCameraAvailable || !CrossMedia.Current.IsTakePhotoSupported)
+                // Only taking a photo needs the camera; the gallery does not.
+                if (!isFromGallery && (!CrossMedia.Current.IsCameraAvailable || !CrossMedia.Current.IsTakePhotoSupported))
                 {
                     CrossToastPopUp.Current.ShowToastMessage("No hay camara disponible", ToastLength.Short);
                     EstaCargando = false;
@@ -204,7 +203,8 @@ namespace DorvaBex.ViewModels
                 }
 
                 ImageSource = file.Path;
-                // The stream stays open until it is attached to the e-mail.
+                // The stream stays open until the e-mail is sent; a photo chosen before is released.
+                ImageStream?.Dispose();
                 ImageStream = file.GetStream();
             }
             catch (Exception ex)
@@ -277,7 +277,9 @@ namespace DorvaBex.ViewModels
 
             if (ImageStream != null)
             {
-                // Attached as image/png whatever the real format of the picked file.
+                // Attached as image/png whatever the real format of the picked file. Read from the
+                // start, since a failed send may have read it already.
+                ImageStream.Position = 0;
                 msg.Attachments.Add(new Attachment(ImageStream, new ContentType("image/png")));
             }
 
@@ -289,7 +291,7 @@ namespace DorvaBex.ViewModels
                 Port = 587,
                 EnableSsl = true,
                 UseDefaultCredentials = false,
-                Credentials = new NetworkCredential("envios@ayuntamiento.example", "SMTP_PASSWORD")
+                Credentials = new NetworkCredential("envios@ayuntamiento.example", Configuracion.ClaveSmtp)
             };
 
             try
@@ -304,6 +306,14 @@ namespace DorvaBex.ViewModels
                 EstaCargando = false;
                 return;
             }
+            finally
+            {
+                smtp.Dispose();
+            }
+
+            // Releases the attachment and with it the photo's stream; after a failure the photo is
+            // kept for the next try.
+            msg.Dispose();
 
             EstaCargando = false;
 
@@ -317,7 +327,6 @@ namespace DorvaBex.ViewModels
             if (ImageStream != null)
             {
                 // Dropped once sent, so the next report does not carry this photo again.
-                ImageStream.Dispose();
                 ImageStream = null;
             }
             ImageSource = string.Empty;

@@ -84,9 +84,10 @@ namespace DorvaBex.ViewModels
                     foreach (RssSchema rssItem in items)
                     {
                         // Keeps the content after the first "</p>" and drops its last character.
-                        // For "<p>a</p>xyz" the summary is "xy". With no "</p>" the index is -1,
-                        // and the text starts at offset 3.
-                        rssItem.Summary = rssItem.Content.Substring(rssItem.Content.IndexOf("</p>") + 4, rssItem.Content.Length - 1 - rssItem.Content.IndexOf("</p>") - 4);
+                        // For "<p>a</p>xyz" the summary is "xy"; with no "</p>" it is the whole
+                        // content, and with nothing after the "</p>" it is empty.
+                        int finParrafo = rssItem.Content.IndexOf("</p>");
+                        rssItem.Summary = finParrafo < 0 ? rssItem.Content : rssItem.Content.Substring(finParrafo + 4, Math.Max(0, rssItem.Content.Length - 1 - finParrafo - 4));
 
                         ListaRss.Add(rssItem);
                     }

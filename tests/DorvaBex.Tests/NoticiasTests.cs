@@ -53,6 +53,21 @@ namespace DorvaBex.Tests
         }
 
         [Fact]
+        public void UnaNoticiaDeUnSoloParrafoOSinParrafoNoImpideLaCarga()
+        {
+            entorno.Escribe("noticias.xml", @"<?xml version=""1.0""?><rss version=""2.0""><channel>
+<item><title>Poda</title><description><![CDATA[<p>Poda en el parque.</p>]]></description></item>
+<item><title>Biblioteca</title><description>Abre el lunes.</description></item>
+</channel></rss>");
+            Telefono telefono = new Telefono();
+            telefono.Toca("btn_inicio.png");
+
+            ViewModelRss lista = telefono.Modelo<ViewModelRss>();
+            Assert.Equal(new[] { "", "Abre el lunes." }, lista.ListaRss.Select(noticia => noticia.Summary));
+            Assert.False(lista.EstaCargando);
+        }
+
+        [Fact]
         public void VolverAlaListaNoLaCargaOtraVez()
         {
             Telefono telefono = new Telefono();
