@@ -142,6 +142,12 @@ namespace DorvaBex.Servidores
 
         public List<MimeMessage> Recibidos { get; } = new List<MimeMessage>();
 
+        /// <summary>
+        /// While set, each message is read whole and then refused, as by a server whose
+        /// transaction fails.
+        /// </summary>
+        public bool Rechaza { get; set; }
+
         public void Dispose()
         {
             parada.Cancel();
@@ -181,6 +187,11 @@ namespace DorvaBex.Servidores
 
             public override Task<SmtpResponse> SaveAsync(ISessionContext context, IMessageTransaction transaction, ReadOnlySequence<byte> buffer, CancellationToken cancellationToken)
             {
+                if (servidor.Rechaza)
+                {
+                    return Task.FromResult(SmtpResponse.TransactionFailed);
+                }
+
                 servidor.Guarda(context, buffer);
                 return Task.FromResult(SmtpResponse.Ok);
             }

@@ -1,17 +1,9 @@
 using System;
-using System.Buffers;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Security.Cryptography.X509Certificates;
-using System.Threading;
-using System.Threading.Tasks;
 using DorvaBex.Dispositivo;
 using DorvaBex.ViewModels;
 using MimeKit;
-using SmtpServer;
-using SmtpServer.Protocol;
-using SmtpServer.Storage;
 using Xunit;
 
 namespace DorvaBex.Tests
@@ -42,6 +34,20 @@ namespace DorvaBex.Tests
             telefono.Teclea("entrada:", 0, nombre);
             telefono.Teclea("entrada:", 1, correo);
             telefono.Teclea("editor:", 0, mensaje);
+        }
+
+        static void EligeFoto(byte[] bytes)
+        {
+            string foto = Path.Combine(Directory.CreateTempSubdirectory().FullName, "foto.png");
+            File.WriteAllBytes(foto, bytes);
+            Environment.SetEnvironmentVariable("DORVABEX_FOTO", foto);
+        }
+
+        static byte[] Contenido(MimePart adjunto)
+        {
+            MemoryStream contenido = new MemoryStream();
+            adjunto.Content.DecodeTo(contenido);
+            return contenido.ToArray();
         }
 
         MimeMessage Envia(Telefono telefono)
@@ -100,10 +106,8 @@ namespace DorvaBex.Tests
         [Fact]
         public void LaFotoDeGaleriaOCamaraSeAdjuntaSoloEnSuIncidencia()
         {
-            string foto = Path.Combine(Directory.CreateTempSubdirectory().FullName, "farola.png");
             byte[] bytes = { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3, 4 };
-            File.WriteAllBytes(foto, bytes);
-            Environment.SetEnvironmentVariable("DORVABEX_FOTO", foto);
+            EligeFoto(bytes);
             Telefono telefono = AbreFormulario();
 
             foreach (string icono in new[] { "gallery_icon.png", "camera_icon.png" })
@@ -115,9 +119,7 @@ namespace DorvaBex.Tests
                 MimePart adjunto = (MimePart)Envia(telefono).Attachments.Single();
 
                 Assert.Equal("image/png", adjunto.ContentType.MimeType);
-                MemoryStream contenido = new MemoryStream();
-                adjunto.Content.DecodeTo(contenido);
-                Assert.Equal(bytes, contenido.ToArray());
+                Assert.Equal(bytes, Contenido(adjunto));
             }
 
             Rellena(telefono, "Ana", "ana@correo.example", "Bache en la plaza");
@@ -142,53 +144,27 @@ namespace DorvaBex.Tests
         [Fact]
         public void UnEnvioRechazadoAvisaConservaElFormularioYElReintentoLlevaLaFoto()
         {
-            string foto = Path.Combine(Directory.CreateTempSubdirectory().FullName, "bache.png");
             byte[] bytes = { 0x89, 0x50, 0x4E, 0x47, 5, 6, 7, 8 };
-            File.WriteAllBytes(foto, bytes);
-            Environment.SetEnvironmentVariable("DORVABEX_FOTO", foto);
+            EligeFoto(bytes);
             Telefono telefono = AbreFormulario();
             Rellena(telefono, "Ana", "ana@correo.example", "Farola rota en la calle Mayor");
             telefono.Toca("gallery_icon.png");
 
-            // A server that reads the whole message and then refuses it.
-            entorno.Correo.Dispose();
-            string certificado = Path.Combine(Path.GetTempPath(), "dorvabex", "smtp");
-            ISmtpServerOptions opciones = new SmtpServerOptionsBuilder()
-                .ServerName("localhost")
-                .Endpoint(b => b.Endpoint(new IPEndPoint(IPAddress.Loopback, 587)).Certificate(X509Certificate2.CreateFromPemFile(certificado + ".pem", certificado + ".key")))
-                .Build();
-            SmtpServer.ComponentModel.ServiceProvider servicios = new SmtpServer.ComponentModel.ServiceProvider();
-            servicios.Add(new BuzonQueRechaza());
-            SmtpServer.SmtpServer rechazo = new SmtpServer.SmtpServer(opciones, servicios);
-            CancellationTokenSource parada = new CancellationTokenSource();
-            _ = rechazo.StartAsync(parada.Token);
+            entorno.Correo.Rechaza = true;
             try
             {
                 telefono.Toca("ENVIAR INCIDENCIA");
             }
             finally
             {
-                parada.Cancel();
-                rechazo.ShutdownTask.Wait();
-                entorno.ArrancaCorreo();
+                entorno.Correo.Rechaza = false;
             }
 
             Assert.Equal("Se ha producido un error en el envío de correo. Por favor, inténtelo pasados unos minutos", telefono.Toasts.Last());
             ViewModelIncidencias formulario = telefono.Modelo<ViewModelIncidencias>();
             Assert.Equal(("Ana", "ana@correo.example", "Farola rota en la calle Mayor"), (formulario.NombreUsuario, formulario.CorreoUsuario, formulario.MensajeIncidencia));
 
-            MimePart adjunto = (MimePart)Envia(telefono).Attachments.Single();
-            MemoryStream contenido = new MemoryStream();
-            adjunto.Content.DecodeTo(contenido);
-            Assert.Equal(bytes, contenido.ToArray());
-        }
-
-        class BuzonQueRechaza : MessageStore
-        {
-            public override Task<SmtpResponse> SaveAsync(ISessionContext context, IMessageTransaction transaction, ReadOnlySequence<byte> buffer, CancellationToken cancellationToken)
-            {
-                return Task.FromResult(SmtpResponse.TransactionFailed);
-            }
+            Assert.Equal(bytes, Contenido((MimePart)Envia(telefono).Attachments.Single()));
         }
     }
 }
