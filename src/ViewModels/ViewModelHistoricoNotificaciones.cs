@@ -66,11 +66,11 @@ namespace DorvaBex.ViewModels
             
             ListaNotificacionesHistorico.Clear();
 
-            var listaNotiicaciones = await servicioHistorico.DameHistoricoNotificacionesAsync();
+            var listaNotificaciones = await servicioHistorico.DameHistoricoNotificacionesAsync();
 
             // Each item is copied rather than added as is, so that the date can be changed for
             // display.
-            foreach (var notificacion in listaNotiicaciones)
+            foreach (var notificacion in listaNotificaciones)
             {
                 // The marker appended to fecha is removed again in ViewModelDetalleNotificacion;
                 // the two strings must match exactly.
