@@ -185,7 +185,7 @@ namespace DorvaBex.ViewModels
                     file = await CrossMedia.Current.TakePhotoAsync(new StoreCameraMediaOptions()
                     {
                         Directory = "Temp",
-                        Name = $"{default(Guid)}.png",
+                        Name = $"{Guid.Empty}.png",
                         CompressionQuality = 50,
                         MaxWidthHeight = 1024,
                         PhotoSize = PhotoSize.Medium,
