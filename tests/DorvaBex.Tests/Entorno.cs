@@ -24,17 +24,12 @@ namespace DorvaBex.Tests
             Environment.SetEnvironmentVariable("DORVABEX_URL_CALENDARIO_GOOGLE", "http://localhost:5081/calendar/v3/");
             Environment.SetEnvironmentVariable("DORVABEX_HOST_SMTP", "localhost");
             Web = new ServidorWeb(5081, Datos);
-            ArrancaCorreo();
+            Correo = new ServidorCorreo(Directory.CreateTempSubdirectory("dorvabex-correos").FullName, null);
         }
 
         public string Datos { get; } = Directory.CreateTempSubdirectory("dorvabex-datos").FullName;
         public ServidorWeb Web { get; }
-        public ServidorCorreo Correo { get; private set; }
-
-        public void ArrancaCorreo()
-        {
-            Correo = new ServidorCorreo(Directory.CreateTempSubdirectory("dorvabex-correos").FullName, null);
-        }
+        public ServidorCorreo Correo { get; }
 
         public void Escribe(string fichero, string contenido)
         {
